@@ -52,6 +52,8 @@ public class EnemyMovement : MonoBehaviour
             // patrol loop.
             startCounter++;
         }
+        // The body follows movePoint at moveSpeed, as the player's does.
+        transform.position = Vector3.MoveTowards(transform.position, movePoint.position, moveSpeed * Time.deltaTime);
     }
 
     IEnumerator animate()
@@ -164,8 +166,8 @@ public class EnemyMovement : MonoBehaviour
     }
 
     protected virtual void putTarget() {
-        // The marker is measured from the transform, stepsBeforeChange tiles along the new
-        // direction.
-        target.transform.position = (Vector2)transform.position + direction * stepsBeforeChange;
+        // The marker is measured from movePoint, which holds the tile where the leg ended,
+        // stepsBeforeChange tiles along the new direction.
+        target.transform.position = (Vector2)movePoint.position + direction * stepsBeforeChange;
     }
 }

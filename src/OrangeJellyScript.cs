@@ -30,6 +30,7 @@ public class OrangeJellyScript : EnemyMovement
             StartCoroutine("moveOnTime");
             startCounter++;
         }
+        transform.position = Vector3.MoveTowards(transform.position, movePoint.position, moveSpeed * Time.deltaTime);
     }
 
     protected override IEnumerator moveOnTime()
@@ -112,6 +113,6 @@ public class OrangeJellyScript : EnemyMovement
     protected override void putTarget()
     {
         // The leg length is doubled to match the two-tile steps.
-        target.transform.position = (Vector2)transform.position + direction * stepsBeforeChange * 2;
+        target.transform.position = (Vector2)movePoint.position + direction * stepsBeforeChange * 2;
     }
 }
