@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, through the scenes and commands of the start (play/).
+/// One test a job, through the scenes and commands of the start (play/), then the rules they rest on.
 /// </summary>
 public class JobTests
 {
