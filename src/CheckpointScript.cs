@@ -16,6 +16,13 @@ public class CheckpointScript : MonoBehaviour
 
     void Start()
     {
+        // A reload brings the scene's own handler again; the one kept from before holds the flags,
+        // so the new one goes and NextLevelButton leaves no handler behind.
+        if (GameObject.FindWithTag("Checkpoint Handler") != gameObject)
+        {
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(gameObject);
         checkpoint1 = GameObject.FindWithTag("Checkpoint1");
         checkpoint2 = GameObject.FindWithTag("Checkpoint2");

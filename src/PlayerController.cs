@@ -75,9 +75,9 @@ public class PlayerController : MonoBehaviour
             Time.timeScale = 1;
             startCounter++;
         }
-        // Escape works only after the run has started. A time scale of 0 halts the beat loop's
-        // scaled waits as well as the enemies' waits.
-        if(Input.GetKeyDown("escape") && startCounter > 0)
+        // Escape works only while the run goes on, from the first key until an ending contact. A
+        // time scale of 0 halts the beat loop's scaled waits as well as the enemies' waits.
+        if(Input.GetKeyDown("escape") && startCounter > 0 && endMovement == false)
         {
             if (pauseScreen.activeSelf == false)
             {

@@ -186,6 +186,9 @@ public class JobTests
         Assert.False(One<CheckpointScript>().isChecked1);
         Assert.Single(Engine.Objects, o => o.tag == "Checkpoint1");
         Assert.Equal(At(1, 0), One<PlayerController>().transform.position);
+        Level("#P1H\n#.I.", "space", "wait 3", "click ResetButton.RestartScene", "down", "wait 0.5", "click NextLevelButton.NextScene");
+        Assert.Equal("Level2", SceneManager.GetActiveScene().name);
+        Assert.Single(Engine.Objects, o => o.tag == "Checkpoint Handler");
     }
 
     [Fact]
