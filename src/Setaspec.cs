@@ -14,10 +14,8 @@ public class Setaspec : MonoBehaviour
         // orthographic size and the field of view.
         if (zoom > 0)
         {
-            float tempZoom = camera.orthographicSize * zoom;
-            float zoomfield = camera.fieldOfView * zoom;
-            camera.orthographicSize = tempZoom;
-            camera.fieldOfView = zoomfield;
+            camera.orthographicSize *= zoom;
+            camera.fieldOfView *= zoom;
         }
     }
 
